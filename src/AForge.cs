@@ -101,6 +101,7 @@ namespace RennoFen.Retail.Video
                             break;
                         }
                     }
+                    videoSource = source;
                     break;
                 }
             }

@@ -112,6 +112,7 @@ namespace RennoFen.Retail.Video
                 {
                     var source = new VideoCaptureDevice(videoDevices[i].MonikerString);
                     source.VideoResolution = source.VideoCapabilities[0];
+                    videoSource = source;
                     break;
                 }
             }

@@ -40,5 +40,21 @@ namespace RennoFen.Retail.Video.Tests
             Environment.SetEnvironmentVariable("VIDEO_DEVICES", "Broken=");
             Assert.Throws<ApplicationException>(() => new AForge());
         }
+
+        [Fact]
+        public void ResetSwitchesOnlyToTheExactName()
+        {
+            Environment.SetEnvironmentVariable("VIDEO_DEVICES", "Front=640x480;Back=320x240,640x240,640x360");
+            var video = new AForge();
+            var front = video.VideoSource;
+
+            video.ResetVideoCaptureDevice("Side");
+            video.ResetVideoCaptureDevice("back");
+            Assert.Same(front, video.VideoSource);
+
+            video.ResetVideoCaptureDevice("Back");
+            Assert.Equal(3, video.VideoSource.VideoCapabilities.Length);
+            Assert.Equal(new Size(640, 240), video.VideoSource.VideoResolution.FrameSize);
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace RennoFen.Retail.Video.Tests
     {
         // The shared instance is made once per test run, so its whole life is this one test.
         [Fact]
-        public void GetInstanceOpensOnceAndKeepsTheInstance()
+        public void GetInstanceOpensOnceKeepsTheInstanceAndResets()
         {
             Environment.SetEnvironmentVariable("VIDEO_DEVICES", "");
             Assert.Throws<ApplicationException>(() => VideoDeviceService.GetInstance());
@@ -20,6 +20,10 @@ namespace RennoFen.Retail.Video.Tests
             Environment.SetEnvironmentVariable("VIDEO_DEVICES", "Other=800x600");
             Assert.Same(service, VideoDeviceService.GetInstance());
             Assert.Equal(2, service.VideoDevices.Count);
+
+            service.ResetVideoCaptureDevice("Back");
+            Assert.Equal(2, service.VideoSource.VideoCapabilities.Length);
+            Assert.Equal(new Size(320, 240), service.VideoSource.VideoResolution.FrameSize);
         }
     }
 }
